@@ -382,7 +382,7 @@ public class RegesterUserScreen : MonoBehaviour
 		} else {
 			jsonString.AddField ("uid", m_uID);
 		}
-		jsonString.AddField ("pName", m_userName);
+		jsonString.AddField ("pName", GameManager._obj.m_userName);
 		UTF8Encoding encoding = new UTF8Encoding ();
 		Hashtable postHeader = new Hashtable ();
 		postHeader.Add ("Content-Type", "text/json");

@@ -59,7 +59,7 @@ public class ThirdParties : MonoBehaviour {
 	public int isFullscreenAdActive = 1;
 	public int interstitialFrequency = 3;
 
-	public int yoyoImgFetchCount = -1;
+	public int yoyoImgFetchCount = 0;
 
 	public struct YoYoDataStruct
 	{
