@@ -36,7 +36,7 @@ public abstract class GameTest : IDisposable
 	protected static void Play(int wickets, int score, int balls)
 	{
 		Do($"play {wickets} {score} {balls}");
-		Host.Run(2);
+		Host.Run(3);
 	}
 
 	protected static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
