@@ -61,13 +61,19 @@ public static class Scenes
 		off.SetActive(false);
 	}
 
-	static void Intro(string server)
+	// Both menu scenes hold a camera, a ButtonHandler, a canvas and an inactive holder of prefabs.
+	static (GameObject canvas, GameObject prefabs) Menu()
 	{
 		Make("Main Camera", null, typeof(Camera));
 		Make("ButtonHandler", null, typeof(ButtonHandler));
 		GameObject prefabs = Make("Prefabs", null);
 		prefabs.SetActive(false);
-		GameObject canvas = UI("Canvas", null);
+		return (UI("Canvas", null), prefabs);
+	}
+
+	static void Intro(string server)
+	{
+		(GameObject canvas, GameObject prefabs) = Menu();
 		GameObject enter = UI("EnterName", canvas, typeof(RegesterUserScreen));
 		RegesterUserScreen register = enter.GetComponent<RegesterUserScreen>();
 		register.link_register_user = server + "/register";
@@ -101,11 +107,7 @@ public static class Scenes
 
 	static void GameOver(string server)
 	{
-		Make("Main Camera", null, typeof(Camera));
-		Make("ButtonHandler", null, typeof(ButtonHandler));
-		GameObject prefabs = Make("Prefabs", null);
-		prefabs.SetActive(false);
-		GameObject canvas = UI("Canvas", null);
+		(GameObject canvas, GameObject prefabs) = Menu();
 		LeaderboardData data = Leaderboard(canvas, prefabs, server);
 		data.g_overScreen = UI("OverScreen", canvas);
 		foreach (string name in new[] { "Title", "ScoreTitle", "Score", "Best" })
