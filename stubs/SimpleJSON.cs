@@ -43,6 +43,5 @@ namespace SimpleJSON
 		public float AsFloat => (float)Number;
 
 		public static implicit operator string(JSONNode node) => node?.Value;
-		public override string ToString() => element?.GetRawText() ?? "";
 	}
 }
