@@ -211,20 +211,20 @@ public class LeaderboardData : MonoBehaviour
 	/// Strips are only ever added, never removed. A shorter list leaves the extra strips showing
 	/// their old text.
 	/// </summary>
-	void SetGridSize()
+	void SetGridSize(int level)
 	{
 		int size = 0;
-		if (GameManager._obj.WICKETS_SELECTED == 1)
+		if (level == 1)
 		{
 			size = m_LeaderboardData_1.Count;
 		}
 
-		else if (GameManager._obj.WICKETS_SELECTED == 3)
+		else if (level == 3)
 		{
 			size = m_LeaderboardData_3.Count;
 		}
 
-		else if (GameManager._obj.WICKETS_SELECTED == 5)
+		else if (level == 5)
 		{
 			size = m_LeaderboardData_5.Count;
 		}
@@ -298,13 +298,9 @@ public class LeaderboardData : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// SetGridSize sizes the strips from WICKETS_SELECTED, not from level. The list shown must
-	/// belong to the selected mode, or indexing LeaderboardStripArray can run past its end.
-	/// </summary>
 	public void SetLeaderboardData(List<SetLeaderboradData> m_LeaderboardData, int level)
 	{
-		SetGridSize();
+		SetGridSize(level);
 		for (int i = 0; i < m_LeaderboardData.Count; i++)
 		{
 

@@ -34,7 +34,7 @@ public class RegesterUserScreen : MonoBehaviour
 	/// addNaughtyWords[i]; matching stops at the first hit, so longer forms sit before the shorter
 	/// words they contain and are replaced whole.
 	/// </summary>
-	private List<string> BadWords = new List<string> { 
+	private static List<string> BadWords = new List<string> { 
 		"shit",
 		"fuck",
 		"asshole",
@@ -58,7 +58,7 @@ public class RegesterUserScreen : MonoBehaviour
 		"land"
 	};
 
-	private List<string> addNaughtyWords = new List<string> { 
+	private static List<string> addNaughtyWords = new List<string> { 
 		"shoot",
 		"fool",					
 		"animal",

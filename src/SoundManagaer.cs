@@ -31,6 +31,7 @@ public class SoundManagaer : MonoBehaviour {
         {
             isSoundOn = false;
         }
+        EnableSoundHandler();
     }
 	
 	public void soundOnOff()

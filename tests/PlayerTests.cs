@@ -39,6 +39,9 @@ public class PlayerTests : GameTest
 		Do("load IntroScene");
 		Host.Run(2);
 		Assert.Equal(1, Count("badwords/bn.json"));
+		Do("press EnterName EditName");
+		Do("name stupid");
+		Assert.Equal("super", PlayerPrefs.GetString("m_pname"));
 	}
 
 	[Fact]
@@ -129,6 +132,10 @@ public class PlayerTests : GameTest
 	public void ModesFetchOnceThenShowFromTheCacheAndThePanelsMove()
 	{
 		Register("bob");
+		Do("press Content SetWicketWiseLeaderboard 3");
+		Host.Run(1);
+		Assert.Equal(new[] { "1", "Bob", "0", "0" }, FirstRow);
+		Assert.Equal(new[] { "1", "You", "0", "0" }, YouRow);
 		Play(1, 12, 9);
 		int fetches = Count("get_leaderboard ->");
 		Do("press Content SetWicketWiseLeaderboard 5");

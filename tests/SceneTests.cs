@@ -71,6 +71,8 @@ public class SceneTests : GameTest
 		Scenes.Open();
 		SoundManagaer sound = SoundManagaer._obj;
 		Transform handler = sound.soundHandler.transform;
+		Assert.True(!handler.GetChild(0).gameObject.activeSelf && handler.GetChild(1).gameObject.activeSelf);
+		Assert.All(sound.gameSFX, s => Assert.True(s.mute));
 		Do("press SoundManager soundOnOff");
 		Assert.Equal(0, PlayerPrefs.GetInt("musicOn"));
 		Assert.True(handler.GetChild(0).gameObject.activeSelf && !handler.GetChild(1).gameObject.activeSelf);
