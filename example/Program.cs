@@ -1,6 +1,7 @@
 // The start: plays the host. It starts the server stand-in, points the game's web requests at it,
-// runs the splash until IntroScene opens, then turns each typed command into game time, touches
-// and button presses until quit or the end of input. All that the game does happens in src/.
+// takes the screen and network given on the first lines, runs the splash until IntroScene opens,
+// then turns each typed command into game time, touches and button presses until quit or the end
+// of input. All that the game does happens in src/.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -12,18 +13,20 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		using GameServer server = new GameServer();
+		using GameServer server = new GameServer(args.Length > 0 ? args[0] + ".server" : null);
 		WWW.Redirect = server.Url;
 		if (args.Length > 0)
 			Host.UsePrefsFile(args[0]);
 		Scenes.Register(server.Url);
+		// The phone's screen and network, given first, are there before the game starts.
+		string line;
+		while ((line = Console.ReadLine()?.TrimEnd('\r')) != null && new[] { "screen", "offline", "online" }.Contains(line.Split(' ')[0]))
+			Command(line);
 		Scenes.Open();
 		Show("EnterName");
 		Show("Profile");
-		string line;
-		while ((line = Console.ReadLine()) != null && Command(line.TrimEnd('\r')))
-		{
-		}
+		while (line != null && Command(line))
+			line = Console.ReadLine()?.TrimEnd('\r');
 		Host.Quit();
 	}
 
@@ -71,7 +74,7 @@ public static class Program
 				default: Console.WriteLine("unknown command: " + line); break;
 			}
 		}
-		catch (Exception e) when (e is IndexOutOfRangeException or FormatException or System.Collections.Generic.KeyNotFoundException)
+		catch (Exception e) when (e is IndexOutOfRangeException or FormatException or InvalidCastException or System.Collections.Generic.KeyNotFoundException)
 		{
 			Console.WriteLine("cannot do: " + line);
 		}
@@ -91,7 +94,9 @@ public static class Program
 				continue;
 			try
 			{
-				m.Invoke(script, m.GetParameters().Select(p => Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
+				object result = m.Invoke(script, m.GetParameters().Select(p => Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
+				if (m.ReturnType != typeof(void))
+					Console.WriteLine(result);
 			}
 			catch (TargetInvocationException e)
 			{

@@ -1,6 +1,7 @@
-// Stand-in for the game's server, on loopback at a free port with its state in memory: the score
-// service (POST /register, /update_score, /get_leaderboard), the JSON documents that the game
-// fetches (server/*.json, chosen by a segment of the path) and a blank placeholder for every image.
+// Stand-in for the game's server, on loopback at a free port with its players in memory, or in a
+// file when given one: the score service (POST /register, /update_score, /get_leaderboard), the
+// JSON documents that the game fetches (server/*.json, chosen by a segment of the path) and a blank
+// placeholder for every image.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,6 +10,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 
@@ -17,15 +19,20 @@ public class GameServer : IDisposable
 	class Player
 	{
 		public string uid, dId, name, key;
-		public readonly Dictionary<int, (int score, int balls)> best = new Dictionary<int, (int, int)>();
+		public Dictionary<int, (int score, int balls)> best = new Dictionary<int, (int, int)>();
 	}
 
+	static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
 	readonly List<Player> players = new List<Player>();
 	readonly HttpListener listener = new HttpListener();
+	readonly string file;
 	public readonly string Url;
 
-	public GameServer()
+	public GameServer(string file = null)
 	{
+		this.file = file;
+		if (File.Exists(file))
+			players.AddRange(JsonSerializer.Deserialize<List<Player>>(File.ReadAllText(file), options));
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
 		Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -36,6 +43,12 @@ public class GameServer : IDisposable
 	}
 
 	public void Dispose() => listener.Close();
+
+	void Save()
+	{
+		if (file != null)
+			File.WriteAllText(file, JsonSerializer.Serialize(players, options));
+	}
 
 	async Task Serve()
 	{
@@ -82,7 +95,7 @@ public class GameServer : IDisposable
 	static JsonObject Result(bool ok) => new JsonObject { ["result"] = ok };
 
 	// A uid makes a player (or finds the one that device made); a dId renames its player. Either
-	// way the player gets a new key.
+	// way the player keeps the key it was first given.
 	JsonObject Register(JsonNode request)
 	{
 		string name = Field(request, "pName") ?? "", dId = Field(request, "dId"), uid = Field(request, "uid");
@@ -92,7 +105,8 @@ public class GameServer : IDisposable
 		if (p == null)
 			players.Add(p = new Player { uid = uid, dId = Guid.NewGuid().ToString("N") });
 		p.name = name;
-		p.key = Convert.ToHexString(RandomNumberGenerator.GetBytes(16)).ToLowerInvariant();
+		p.key ??= Convert.ToHexString(RandomNumberGenerator.GetBytes(16)).ToLowerInvariant();
+		Save();
 		JsonObject answer = Result(true);
 		answer["data"] = new JsonObject { ["key"] = p.key, ["dId"] = p.dId, ["name"] = p.name };
 		return answer;
@@ -108,7 +122,10 @@ public class GameServer : IDisposable
 			return Result(false);
 		int.TryParse(Field(request, "ball"), out int balls);
 		if (!p.best.TryGetValue(level, out var old) || s > old.score)
+		{
 			p.best[level] = (s, balls);
+			Save();
+		}
 		return Result(true);
 	}
 
