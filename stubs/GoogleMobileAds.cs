@@ -5,9 +5,9 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
-	public enum Gender { Unknown, Male, Female }
+	public enum Gender { Male }
 
-	public enum AdPosition { Top, Bottom }
+	public enum AdPosition { Top }
 
 	public class AdSize
 	{
@@ -58,10 +58,11 @@ namespace GoogleMobileAds.Api
 			loaded = false;
 		}
 
-		// Shown, then dismissed at once.
+		// Shown, then dismissed at once; a shown ad is no longer loaded.
 		protected void Present()
 		{
 			Debug.Log(kind + ": shown");
+			loaded = false;
 			AdOpened?.Invoke(this, EventArgs.Empty);
 			Debug.Log(kind + ": dismissed");
 			AdClosing?.Invoke(this, EventArgs.Empty);

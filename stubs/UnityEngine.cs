@@ -186,8 +186,7 @@ namespace UnityEngine
 
 	public struct Rect
 	{
-		public float x, y, width, height;
-		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public Rect(float x, float y, float width, float height) { }
 	}
 
 	public struct Color
@@ -227,12 +226,7 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture;
-		public Rect rect;
-		public Vector2 pivot;
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-			new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture ? texture.name : null };
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture ? texture.name : null };
 	}
 
 	public class Material
@@ -266,10 +260,7 @@ namespace UnityEngine
 
 	public class Collider2D : Behaviour { }
 
-	public class BoxCollider2D : Collider2D
-	{
-		public Vector2 size = new Vector2(1, 1), offset;
-	}
+	public class BoxCollider2D : Collider2D { }
 
 	public struct RaycastHit2D
 	{
@@ -278,13 +269,14 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
-		// Finds the first live box collider whose scaled box holds the origin point.
+		// Finds the first live box collider whose box, a unit square scaled by its object, holds the
+		// origin point.
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
 		{
 			foreach (BoxCollider2D box in Host.Live<BoxCollider2D>())
 			{
 				Vector3 p = box.transform.position, s = box.transform.localScale;
-				if (Math.Abs(origin.x - p.x - box.offset.x) <= Math.Abs(box.size.x * s.x) / 2 && Math.Abs(origin.y - p.y - box.offset.y) <= Math.Abs(box.size.y * s.y) / 2)
+				if (Math.Abs(origin.x - p.x) <= Math.Abs(s.x) / 2 && Math.Abs(origin.y - p.y) <= Math.Abs(s.y) / 2)
 					return new RaycastHit2D { collider = box };
 			}
 			return new RaycastHit2D();
@@ -293,7 +285,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float orthographicSize = 5;
+		const float orthographicSize = 5;
 		public static Camera main => Host.Live<Camera>().FirstOrDefault();
 
 		// An orthographic camera: the screen's height spans twice orthographicSize world units.
@@ -430,7 +422,7 @@ namespace UnityEngine
 	}
 
 	// The Java side is reached by class name: a class of that full name in this assembly (see
-	// AndroidPlugin.cs) answers the static calls.
+	// Android.cs) answers the static calls.
 	public class AndroidJavaObject : IDisposable
 	{
 		public void Dispose() { }
