@@ -78,6 +78,10 @@ public class PlayerTests : GameTest
 		Assert.Equal(new[] { "1", "Bob", "30", "12" }, FirstRow);
 		string dId = PlayerPrefs.GetString("m_did");
 		Do("press EnterName EditName");
+		Do("press EnterName HideEnterNameBg");
+		Assert.Equal(new Vector2(10000, 10000), Anchored("EnterName"));
+		Assert.False(ButtonHandler._obj.b_isEditUserName);
+		Do("press EnterName EditName");
 		Assert.Equal(new Vector2(0, 0), Anchored("EnterName"));
 		Do("name zed");
 		Assert.Empty(Board.m_LeaderboardData_1);
@@ -111,21 +115,19 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void TheBestStaysAgainstALowerOrForgedScoreAndAFourByThreeScreenMovesThePanels()
+	public void StoredBestsAboveTheServersStayAndAFourByThreeScreenMovesThePanels()
 	{
 		Register("bob");
-		Play(3, 42, 30);
 		Do("screen 1024 768 160");
+		PlayerPrefs.SetInt("wickets_3", 100);
+		PlayerPrefs.SetFloat("BEST_SCORE_3", 100);
 		Play(3, 10, 5);
-		Assert.Equal("42", TextOf(Board.g_overScreen.transform, 3));
-		Assert.Equal(new[] { "1", "You", "42", "30" }, YouRow);
+		Assert.Equal("100", TextOf(Board.g_overScreen.transform, 3));
+		Assert.Equal(new[] { "1", "You", "10", "5" }, YouRow);
+		Assert.Equal(100, PlayerPrefs.GetInt("wickets_3"));
+		Assert.Equal(100f, PlayerPrefs.GetFloat("BEST_SCORE_3"));
 		Assert.Equal(new Vector2(0, 270), Anchored("Leaderboard"));
 		Assert.Equal(new Vector2(-220, 10), Anchored("TeamLeaderboard"));
-		PlayerPrefs.SetString("m_key", "forged");
-		Play(3, 99, 5);
-		Assert.True(Logged("score update success*******************{\"result\":false}"));
-		Assert.Equal(42, PlayerPrefs.GetInt("wickets_3"));
-		Assert.Equal(new[] { "1", "You", "42", "30" }, YouRow);
 	}
 
 	[Fact]

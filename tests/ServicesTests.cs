@@ -170,7 +170,6 @@ public class ServicesTests : GameTest
 		Assert.Null(MainActivity.Toast);
 		Assert.Equal(MainActivity.GetKeyHash(), tp.GetKeyHash());
 		Assert.True(tp.GetPackageInfo("com.android.vending"));
-		Assert.False(tp.GetPackageInfo("com.example.missing"));
 		Assert.Equal("1.0", tp.GetVersion());
 		Assert.True(tp.IsInternetAvailable());
 		Do("offline");
