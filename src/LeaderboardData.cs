@@ -329,9 +329,8 @@ public class LeaderboardData : MonoBehaviour
 			m_balls = rank_1_wicket.m_myBalls;
 			float bs = PlayerPrefs.GetFloat("BEST_SCORE_1");
 
-			// float.Parse throws when the position score is empty or not numeric, and then the
-			// "You" row is not filled.
-			if (float.Parse(m_score) > bs)
+			// An empty or non-numeric position score leaves the stored best as it is.
+			if (float.TryParse(m_score, out float myScore) && myScore > bs)
 			{
 				PlayerPrefs.SetFloat("BEST_SCORE_1", float.Parse(m_score));
 			}
@@ -344,7 +343,7 @@ public class LeaderboardData : MonoBehaviour
 			m_balls = rank_3_wicket.m_myBalls;
 			float bs = PlayerPrefs.GetFloat("BEST_SCORE_3");
 
-			if (float.Parse(m_score) > bs)
+			if (float.TryParse(m_score, out float myScore) && myScore > bs)
 			{
 				PlayerPrefs.SetFloat("BEST_SCORE_3", float.Parse(m_score));
 			}
@@ -358,7 +357,7 @@ public class LeaderboardData : MonoBehaviour
 			m_balls = rank_5_wicket.m_myBalls;
 			float bs = PlayerPrefs.GetFloat("BEST_SCORE_5");
 
-			if (float.Parse(m_score) > bs)
+			if (float.TryParse(m_score, out float myScore) && myScore > bs)
 			{
 				PlayerPrefs.SetFloat("BEST_SCORE_5", float.Parse(m_score));
 			}
@@ -404,7 +403,7 @@ public class LeaderboardData : MonoBehaviour
 
 		Debug.Log(filterStr + "jsonString--------register  : " + jsonString.ToString());
 
-		byte[] pData = System.Text.Encoding.ASCII.GetBytes(jsonString.ToString());
+		byte[] pData = encoding.GetBytes(jsonString.ToString());
 		WWW request = new WWW(link_register_user, pData);
 		
 		yield return request;
@@ -467,7 +466,7 @@ public class LeaderboardData : MonoBehaviour
 
 
 		Debug.Log(filterStr + "  link_update_score jsonString: " + jsonString);
-		byte[] pData = System.Text.Encoding.ASCII.GetBytes(jsonString.ToString());
+		byte[] pData = encoding.GetBytes(jsonString.ToString());
 		WWW request = new WWW(link_update_score, pData);
 
 		yield return request;
@@ -585,15 +584,15 @@ public class LeaderboardData : MonoBehaviour
 				}
 				if (Level == 1)
 				{
-					// Reads only the first entry of "position". int.Parse throws if highscore is
-					// missing or not an integer, which stops the rest of this method.
+					// Reads only the first entry of "position"; a missing or non-integer highscore
+					// leaves the local best as it is.
 					rank_1_wicket.m_myRank = jd["data"]["position"][0]["rank"].Value;
 					rank_1_wicket.m_myName = jd["data"]["position"][0]["name"].Value;
 					rank_1_wicket.m_myScore = jd["data"]["position"][0]["highscore"].Value;
 					rank_1_wicket.m_myBalls = jd["data"]["position"][0]["balls"].Value;
 
 					// The local best for each mode only ever goes up.
-					if (int.Parse(rank_1_wicket.m_myScore) > PlayerPrefs.GetInt("wickets_1"))
+					if (int.TryParse(rank_1_wicket.m_myScore, out int myScore) && myScore > PlayerPrefs.GetInt("wickets_1"))
 					{
 						PlayerPrefs.SetInt("wickets_1", int.Parse(rank_1_wicket.m_myScore));
 					}
@@ -605,7 +604,7 @@ public class LeaderboardData : MonoBehaviour
 					rank_3_wicket.m_myScore = jd["data"]["position"][0]["highscore"].Value;
 					rank_3_wicket.m_myBalls = jd["data"]["position"][0]["balls"].Value;
 
-					if (int.Parse(rank_3_wicket.m_myScore) > PlayerPrefs.GetInt("wickets_3"))
+					if (int.TryParse(rank_3_wicket.m_myScore, out int myScore) && myScore > PlayerPrefs.GetInt("wickets_3"))
 					{
 						PlayerPrefs.SetInt("wickets_3", int.Parse(rank_3_wicket.m_myScore));
 					}
@@ -617,7 +616,7 @@ public class LeaderboardData : MonoBehaviour
 					rank_5_wicket.m_myScore = jd["data"]["position"][0]["highscore"].Value;
 					rank_5_wicket.m_myBalls = jd["data"]["position"][0]["balls"].Value;
 
-					if (int.Parse(rank_5_wicket.m_myScore) > PlayerPrefs.GetInt("wickets_5"))
+					if (int.TryParse(rank_5_wicket.m_myScore, out int myScore) && myScore > PlayerPrefs.GetInt("wickets_5"))
 					{
 						PlayerPrefs.SetInt("wickets_5", int.Parse(rank_5_wicket.m_myScore));
 					}

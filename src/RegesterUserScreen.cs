@@ -120,12 +120,12 @@ public class RegesterUserScreen : MonoBehaviour
 			}
 
 			// Runs in every scene, IntroScene included: an unregistered player with a stored name
-			// is greeted and, when online, registered.
+			// is greeted and, when online, registered, unless IntroScene's check above did it.
 			if (PlayerPrefs.GetInt ("P_REGISTEREDUSER") == 0) {
 				if (PlayerPrefs.GetString ("m_pname").Length > 2) {
 					GameManager._obj.m_userName = PlayerPrefs.GetString ("m_pname");
 					ShowUserName ();
-					if (ThirdParties.i.IsInternetAvailable ()) {
+					if (ThirdParties.i.IsInternetAvailable () && Application.loadedLevelName != "IntroScene") {
 						m_RegisterGamer ();
 					}
 					transform.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (10000, 10000);
@@ -137,8 +137,8 @@ public class RegesterUserScreen : MonoBehaviour
 	
 	/// <summary>
 	/// Appends server-supplied word pairs to the built-in lists; on a request error the built-in
-	/// lists stay as they are. Entry i of Naughtywords is read alongside entry i of Badwords, and
-	/// words already present are skipped.
+	/// lists stay as they are. Entry i of Naughtywords is added alongside entry i of Badwords, and
+	/// a pair whose bad word is already present is skipped.
 	/// </summary>
 	IEnumerator GetBadwordsList ()
 	{
@@ -158,9 +158,6 @@ public class RegesterUserScreen : MonoBehaviour
 					for (int i = 0; i < jd ["Badwords"].Count; i++) {
 						if (BadWords.IndexOf ((string)jd ["Badwords"] [i]) == -1) {
 							BadWords.Add ((string)jd ["Badwords"] [i]);
-						}
-						
-						if (addNaughtyWords.IndexOf ((string)jd ["Naughtywords"] [i]) == -1) {
 							addNaughtyWords.Add ((string)jd ["Naughtywords"] [i]);
 						}
 					}
@@ -329,7 +326,7 @@ public class RegesterUserScreen : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Relies on m_key and m_did saved by a successful RegisterUser. The JSON body is sent as ASCII
+	/// Relies on m_key and m_did saved by a successful RegisterUser. The JSON body is sent as UTF-8
 	/// bytes, and supplying a body makes WWW send a POST; errors are only logged, with no retry.
 	/// </summary>
 	IEnumerator SubmitScore (int level)
@@ -353,7 +350,7 @@ public class RegesterUserScreen : MonoBehaviour
 		Hashtable postHeader = new Hashtable ();
 		postHeader.Add ("Content-Type", "text/json");
 		Debug.Log (filterStr + "  link_update_score jsonString: " + jsonString);
-		var pData = System.Text.Encoding.ASCII.GetBytes (jsonString.ToString ());
+		var pData = encoding.GetBytes (jsonString.ToString ());
 		WWW request = new WWW (link_update_score, pData);
 		yield return request;
 		if (request.error != null) {
@@ -388,7 +385,7 @@ public class RegesterUserScreen : MonoBehaviour
 		postHeader.Add ("Content-Type", "text/json");
 		Debug.Log (filterStr + "jsonString--------register  : " + jsonString.ToString ());
 		
-		var pData = System.Text.Encoding.ASCII.GetBytes (jsonString.ToString ());
+		var pData = encoding.GetBytes (jsonString.ToString ());
 		
 		WWW request = new WWW (link_register_user, pData);
 		yield return request;

@@ -64,12 +64,12 @@ public class SoundManagaer : MonoBehaviour {
 				soundHandler.transform.GetChild (0).gameObject.SetActive (false);
 				soundHandler.transform.GetChild (1).gameObject.SetActive (true);
 			}
+		}
 
-			// Muting is only reapplied when a soundHandler is assigned, so the saved setting never
-			// reaches the sounds without a button.
-			for (int i = 0; i < gameSFX.Length; i++) {
-				gameSFX [i].mute = !isSoundOn;
-			}
+		// Muting is reapplied with or without a soundHandler, so the saved setting always reaches
+		// the sounds.
+		for (int i = 0; i < gameSFX.Length; i++) {
+			gameSFX [i].mute = !isSoundOn;
 		}
 	}
 	

@@ -143,7 +143,7 @@ public class ThirdParties : MonoBehaviour {
 			FlurryAgent.Instance.onStartSession(FLURRY_API);
 			GetDeviceTypeNew();
 
-			currentVersion = float.Parse (GetVersion());
+			currentVersion = float.Parse (GetVersion(), System.Globalization.CultureInfo.InvariantCulture);
 
             if (IsInternetAvailable()) {
                 StartCoroutine(YoYoPopupData());
@@ -174,6 +174,9 @@ public class ThirdParties : MonoBehaviour {
 	public void RequestInterstitial()
 	{
 		if (PlayerPrefs.GetInt ("NO_ADS") == 0 && !b_isInterstitialLoaded && isFullscreenAdActive == 1) {
+			if (interstitial != null) {
+				interstitial.Destroy ();
+			}
 			interstitial = new InterstitialAd(adUnitId_Interstitial);
 			
 			// Called when an ad request has successfully loaded.
@@ -315,7 +318,7 @@ public class ThirdParties : MonoBehaviour {
 	
 	public void DestroyBanner()
 	{
-		if (bannerView != null && b_isBannerLoaded) {
+		if (bannerView != null) {
 			Debug.Log ("*********************Banner is Destroyed*******************************");
 			b_isBannerLoaded = false;
 			bannerView.Destroy ();
@@ -425,7 +428,7 @@ public class ThirdParties : MonoBehaviour {
 		if (Social.localUser.authenticated && PlayerPrefs.GetInt(a_achievementID) == 0) {
 			Social.ReportProgress(achievementID, 100.0f, (bool success) => {
 				if (success) {
-					PlayerPrefs.SetInt (achievementID, 1);
+					PlayerPrefs.SetInt (a_achievementID, 1);
 
 					FlurryEvents ("Achievement Unlocked " + achievementName);
 

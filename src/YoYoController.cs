@@ -65,12 +65,12 @@ public class YoYoController : MonoBehaviour
 
 		if (Input.GetKeyDown (KeyCode.Mouse0)) {
 
-			// A ray with zero direction tests only the point under the pointer, so any 2D collider
-			// there opens the link; the tap is logged to both analytics calls before the URL
-			// opens.
+			// A ray with zero direction tests only the point under the pointer, so only the icon's
+			// own collider there opens the link; the tap is logged to both analytics calls before
+			// the URL opens.
 			RaycastHit2D hit = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
 
-			if (hit.collider != null) {   
+			if (hit.collider != null && hit.collider.gameObject == gameObject) {   
 				string url = ThirdParties.i.yoyoGamesList [ThirdParties.i.showYoyoCounter].game_Link;
 				ThirdParties.i.FlurryEvents ("campaign : " + ThirdParties.i.yoyoGamesList [ThirdParties.i.showYoyoCounter].campaign);
 				ThirdParties.i.GA_LogScreen ("campaign : " + ThirdParties.i.yoyoGamesList [ThirdParties.i.showYoyoCounter].campaign);

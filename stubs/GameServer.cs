@@ -135,20 +135,25 @@ public class GameServer : IDisposable
 		List<Player> ranked = players.Where(p => p.best.ContainsKey(level))
 			.OrderByDescending(p => p.best[level].score).ThenBy(p => p.best[level].balls).ToList();
 		Player me = players.Find(x => x.dId == Field(request, "dId"));
-		JsonObject position = Row(me, level);
-		position["rank"] = (me != null && ranked.Contains(me) ? ranked.IndexOf(me) + 1 : ranked.Count + 1).ToString();
+		JsonArray position = new JsonArray();
+		if (me != null && ranked.Contains(me))
+		{
+			JsonObject row = Row(me, level);
+			row["rank"] = (ranked.IndexOf(me) + 1).ToString();
+			position.Add(row);
+		}
 		JsonObject answer = Result(true);
 		answer["data"] = new JsonObject
 		{
 			["leaderboard"] = new JsonArray(ranked.Select(p => (JsonNode)Row(p, level)).ToArray()),
-			["position"] = new JsonArray(position)
+			["position"] = position
 		};
 		return answer;
 	}
 
 	static JsonObject Row(Player p, int level)
 	{
-		(int score, int balls) best = p != null && p.best.TryGetValue(level, out var b) ? b : (0, 0);
-		return new JsonObject { ["name"] = p?.name ?? "", ["highscore"] = best.score.ToString(), ["balls"] = best.balls.ToString() };
+		(int score, int balls) best = p.best[level];
+		return new JsonObject { ["name"] = p.name, ["highscore"] = best.score.ToString(), ["balls"] = best.balls.ToString() };
 	}
 }

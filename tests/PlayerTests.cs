@@ -39,9 +39,12 @@ public class PlayerTests : GameTest
 		Do("load IntroScene");
 		Host.Run(2);
 		Assert.Equal(1, Count("badwords/bn.json"));
-		Do("press EnterName EditName");
-		Do("name stupid");
-		Assert.Equal("super", PlayerPrefs.GetString("m_pname"));
+		foreach (var (typed, stored) in new[] { ("stupid", "super"), ("jerk", "fool") })
+		{
+			Do("press EnterName EditName");
+			Do("name " + typed);
+			Assert.Equal(stored, PlayerPrefs.GetString("m_pname"));
+		}
 	}
 
 	[Fact]
@@ -52,6 +55,9 @@ public class PlayerTests : GameTest
 		Host.Run(2);
 		Assert.True(Logged("registration success*******************{\"result\":false}"));
 		Assert.Equal(0, PlayerPrefs.GetInt("P_REGISTEREDUSER"));
+		Do("press Content SetWicketWiseLeaderboard 3");
+		Host.Run(1);
+		Assert.Equal(new[] { "", "You", "", "" }, YouRow);
 		Do("load IntroScene");
 		Host.Run(1);
 		Assert.Equal(new Vector2(0, 0), Anchored("EnterName"));

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using com.example.unityplugin;
 using UnityEngine;
@@ -10,6 +11,7 @@ public class SceneTests : GameTest
 	[Fact]
 	public void SplashOpensIntroAfterFourSecondsAndOffersTheUpdateOncePerRun()
 	{
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Host.LoadScene("Splash");
 		GameManager manager = GameManager._obj;
 		Host.Run(239);

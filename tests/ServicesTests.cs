@@ -65,6 +65,8 @@ public class ServicesTests : GameTest
 		float scale = Get<Transform>("YoYo").localScale.x;
 		Do("tap 100 100");
 		Assert.NotEqual(scale, Get<Transform>("YoYo").localScale.x);
+		new GameObject("Button", typeof(BoxCollider2D)).transform.position = Camera.main.ScreenToWorldPoint(new Vector3(100, 100, 0));
+		Do("tap 100 100");
 		Assert.False(Logged("OpenURL"));
 		Do("tap 1072 576");
 		Assert.True(Logged("Flurry: event 'campaign : tennis_icon'") && Logged("GA: screen 'campaign : tennis_icon'"));
