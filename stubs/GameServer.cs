@@ -136,7 +136,7 @@ public class GameServer : IDisposable
 			.OrderByDescending(p => p.best[level].score).ThenBy(p => p.best[level].balls).ToList();
 		Player me = players.Find(x => x.dId == Field(request, "dId"));
 		JsonArray position = new JsonArray();
-		if (me != null && ranked.Contains(me))
+		if (ranked.Contains(me))
 		{
 			JsonObject row = Row(me, level);
 			row["rank"] = (ranked.IndexOf(me) + 1).ToString();
