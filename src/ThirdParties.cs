@@ -124,7 +124,7 @@ public class ThirdParties : MonoBehaviour {
 
 		yoyoGamesList = new List<YoYoDataStruct> ();
 
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		if (i != null)
 		{
 			Destroy(this.gameObject);
@@ -403,7 +403,7 @@ public class ThirdParties : MonoBehaviour {
 	{
 		score = a_score;
 		if (Social.localUser.authenticated) {
-			Social.ReportScore((long)score, leaderboardID, (bool success) => {
+			Social.ReportScore(score, leaderboardID, (bool success) => {
 				if (success) {
 					Debug.Log("Score Posted successfully    :   " + leaderboardID);
 				}
