@@ -332,7 +332,7 @@ public class LeaderboardData : MonoBehaviour
 			// An empty or non-numeric position score leaves the stored best as it is.
 			if (float.TryParse(m_score, out float myScore) && myScore > bs)
 			{
-				PlayerPrefs.SetFloat("BEST_SCORE_1", float.Parse(m_score));
+				PlayerPrefs.SetFloat("BEST_SCORE_1", myScore);
 			}
 		}
 
@@ -345,7 +345,7 @@ public class LeaderboardData : MonoBehaviour
 
 			if (float.TryParse(m_score, out float myScore) && myScore > bs)
 			{
-				PlayerPrefs.SetFloat("BEST_SCORE_3", float.Parse(m_score));
+				PlayerPrefs.SetFloat("BEST_SCORE_3", myScore);
 			}
 
 		}
@@ -359,23 +359,19 @@ public class LeaderboardData : MonoBehaviour
 
 			if (float.TryParse(m_score, out float myScore) && myScore > bs)
 			{
-				PlayerPrefs.SetFloat("BEST_SCORE_5", float.Parse(m_score));
+				PlayerPrefs.SetFloat("BEST_SCORE_5", myScore);
 			}
 		}
 
 		youRank.transform.GetChild(0).gameObject.GetComponent<Text>().text = m_rank;
 		youRank.transform.GetChild(1).gameObject.GetComponent<Text>().text = "You";
-		string s_score = "0";
-		s_score = m_score.ToString();
-		youRank.transform.GetChild(2).gameObject.GetComponent<Text>().text = s_score;
+		youRank.transform.GetChild(2).gameObject.GetComponent<Text>().text = m_score;
 		youRank.transform.GetChild(3).gameObject.GetComponent<Text>().text = m_balls;
 	}
 
 	string FirstCharToUpper(string input)
 	{
-		string t = CultureInfo.CurrentCulture.TextInfo.ToTitleCase(input);
-
-		return t;
+		return CultureInfo.CurrentCulture.TextInfo.ToTitleCase(input);
 	}
 
 	/// <summary>
@@ -421,7 +417,6 @@ public class LeaderboardData : MonoBehaviour
 				PlayerPrefs.SetInt("P_REGISTEREDUSER", 1);
 				string m_key = jd["data"]["key"].Value;
 				string m_did = jd["data"]["dId"].Value;
-				string m_name = jd["data"]["name"].Value;
 				PlayerPrefs.SetString("m_key", m_key);
 				PlayerPrefs.SetString("m_did", m_did);
 
@@ -594,7 +589,7 @@ public class LeaderboardData : MonoBehaviour
 					// The local best for each mode only ever goes up.
 					if (int.TryParse(rank_1_wicket.m_myScore, out int myScore) && myScore > PlayerPrefs.GetInt("wickets_1"))
 					{
-						PlayerPrefs.SetInt("wickets_1", int.Parse(rank_1_wicket.m_myScore));
+						PlayerPrefs.SetInt("wickets_1", myScore);
 					}
 				}
 				else if (Level == 3)
@@ -606,7 +601,7 @@ public class LeaderboardData : MonoBehaviour
 
 					if (int.TryParse(rank_3_wicket.m_myScore, out int myScore) && myScore > PlayerPrefs.GetInt("wickets_3"))
 					{
-						PlayerPrefs.SetInt("wickets_3", int.Parse(rank_3_wicket.m_myScore));
+						PlayerPrefs.SetInt("wickets_3", myScore);
 					}
 				}
 				else if (Level == 5)
@@ -618,7 +613,7 @@ public class LeaderboardData : MonoBehaviour
 
 					if (int.TryParse(rank_5_wicket.m_myScore, out int myScore) && myScore > PlayerPrefs.GetInt("wickets_5"))
 					{
-						PlayerPrefs.SetInt("wickets_5", int.Parse(rank_5_wicket.m_myScore));
+						PlayerPrefs.SetInt("wickets_5", myScore);
 					}
 				}
 

@@ -211,8 +211,7 @@ public class RegesterUserScreen : MonoBehaviour
 	{
 		// ToTitleCase capitalises the first letter of each word under the current culture, e.g.
 		// "john smith" becomes "John Smith".
-		string output = CultureInfo.CurrentCulture.TextInfo.ToTitleCase (input);
-		return output;
+		return CultureInfo.CurrentCulture.TextInfo.ToTitleCase (input);
 	}
 
 	/// <summary>
@@ -401,7 +400,6 @@ public class RegesterUserScreen : MonoBehaviour
 				PlayerPrefs.SetInt ("P_REGISTEREDUSER", 1);
 				string m_key = jd ["data"] ["key"].Value;
 				string m_did = jd ["data"] ["dId"].Value;
-				string m_name = jd ["data"] ["name"].Value;
 				PlayerPrefs.SetString ("m_key", m_key);
 				PlayerPrefs.SetString ("m_did", m_did);
 				transform.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (10000, 10000);
