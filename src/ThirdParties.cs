@@ -433,8 +433,6 @@ public class ThirdParties : MonoBehaviour {
 					FlurryEvents ("Achievement Unlocked " + achievementName);
 
 					GA_LogEvents(achievementName, value);
-
-					PlayerPrefs.SetInt (a_achievementID, 1);
 				}
 			});
 		}
