@@ -689,12 +689,12 @@ public class LeaderboardData : MonoBehaviour
 	/// </summary>
 	string GetHashKey(float score, string key)
     {
-        string member = score.ToString() + key;
+        string m_data = score.ToString() + key;
 		Debug.Log("m_data  :  " + score.ToString());
 		
 		System.Text.ASCIIEncoding thisAscii = new System.Text.ASCIIEncoding();
         SHA1Managed sha1 = new SHA1Managed();
-        byte[] hashCode = sha1.ComputeHash(thisAscii.GetBytes(member));
+        byte[] hashCode = sha1.ComputeHash(thisAscii.GetBytes(m_data));
         string str = BitConverter.ToString(hashCode).Replace("-", String.Empty).ToLowerInvariant();
 		Debug.Log("str  :  " + str.ToString());
 		return str;

@@ -229,9 +229,9 @@ public class RegesterUserScreen : MonoBehaviour
 		for (int i = 0; i < BadWords.Count; i++) {
 			if (name1.Contains (BadWords [i])) {
 				
-				string b_word = BadWords [i];
+				string badWord = BadWords [i];
 				Debug.Log ("********************************************" + name1);
-				name1 = name1.Replace (b_word, addNaughtyWords [i]);
+				name1 = name1.Replace (badWord, addNaughtyWords [i]);
 				
 				// Counts leading spaces and tabs, stopping at the first other character; three or
 				// more turn the whole name into "???".
